@@ -220,7 +220,7 @@ namespace BluetoothNet
 		/// the stack may call it. The garbage collector can collect a delegate whose only reference
 		/// is the marshaled function pointer.
 		/// </summary>
-		public delegate int BT_Authentication_Callback_t(BD_ADDR_t BD_ADDR, sbyte Passkey, Array CallbackParameter);
+		public delegate int BT_Authentication_Callback_t(BD_ADDR_t BD_ADDR, sbyte Passkey, IntPtr CallbackParameter);
 
 		public struct BT_Callback_Notify_Data_t
 		{
@@ -272,7 +272,7 @@ namespace BluetoothNet
 		/// The same lifetime rule as BT_Authentication_Callback_t applies: keep the delegate
 		/// referenced while it is registered.
 		/// </summary>
-		public delegate void BT_Connection_Callback_t(uint ConnectionID, bool ConnectionState, Array CallbackParameter);
+		public delegate void BT_Connection_Callback_t(uint ConnectionID, bool ConnectionState, IntPtr CallbackParameter);
 
 		public struct BT_Connection_Info_Ex_t
 		{
@@ -868,7 +868,7 @@ namespace BluetoothNet
 		private extern static int BLUETOOTH_SetOutgoingPIN(ref BT_PIN_t NewPIN, ref BT_PIN_t OldPIN);
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_PerformAction(uint Action, uint Param1, uint Param2, uint Return1, uint Return2);
+		private extern static int BLUETOOTH_PerformAction(uint Action, uint Param1, uint Param2, ref uint Return1, ref uint Return2);
 
 		[DllImport("BLUETOOTH.dll")]
 		private extern static int BLUETOOTH_SetBluetoothState(uint BLUETOOTHState);
@@ -893,17 +893,17 @@ namespace BluetoothNet
 		/// whatever the caller passes here.
 		/// </summary>
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_SetAuthenticationCallback(ref BD_ADDR_t BD_ADDR, ref BT_Authentication_Callback_t AuthenticationCallback, ref Array CallbackParameter);
+		private extern static int BLUETOOTH_SetAuthenticationCallback(ref BD_ADDR_t BD_ADDR, ref BT_Authentication_Callback_t AuthenticationCallback, ref IntPtr CallbackParameter);
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_SetConnectionCallback(ref uint ConnectionID, ref BT_Connection_Callback_t ConnectionCallback, ref Array CallbackParameter);
+		private extern static int BLUETOOTH_SetConnectionCallback(ref uint ConnectionID, ref BT_Connection_Callback_t ConnectionCallback, ref IntPtr CallbackParameter);
 
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_Authentication_Callback(ref BD_ADDR_t BD_ADDR, ref sbyte PassKey, ref Array CallbackParameter);
+		private extern static int BLUETOOTH_Authentication_Callback(ref BD_ADDR_t BD_ADDR, ref sbyte PassKey, ref IntPtr CallbackParameter);
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static void BLUETOOTH_Connection_Callback(ref uint ConnectionID, ref bool ConnectionState, ref Array CallbackParameter);
+		private extern static void BLUETOOTH_Connection_Callback(ref uint ConnectionID, ref bool ConnectionState, ref IntPtr CallbackParameter);
 
 		/// <summary>
 		/// The native side writes into the StringBuilder's buffer, so set its Capacity large enough
@@ -960,10 +960,9 @@ namespace BluetoothNet
 		}
 
 		/// <summary>
-		/// Fills the sixteen PIN code bytes of dest. dest is passed by value,
-		/// so the caller's PIN code is left unchanged.
+		/// Fills the sixteen PIN code bytes of dest.
 		/// </summary>
-		public void ASSIGN_PIN_CODE(BT_PIN_Code_t dest, byte a, byte b, byte c, byte d, byte e, byte f, byte g, byte h, byte i, byte j, byte k, byte l, byte m, byte n, byte o, byte p)
+		public void ASSIGN_PIN_CODE(ref BT_PIN_Code_t dest, byte a, byte b, byte c, byte d, byte e, byte f, byte g, byte h, byte i, byte j, byte k, byte l, byte m, byte n, byte o, byte p)
 		{
 			dest.PIN_Code0  = a;
 			dest.PIN_Code1  = b;
@@ -1096,11 +1095,11 @@ namespace BluetoothNet
 			return BLUETOOTH_SetOutgoingPIN(ref NewPIN, ref OldPIN);
 		}
 		/// <summary>
-		/// Return1 and Return2 are passed by value, so the caller's variables keep their values.
+		/// Return1 and Return2 receive the results that the stack writes.
 		/// </summary>
-		public int PerformAction(uint Action, uint Param1, uint Param2, uint Return1, uint Return2)
+		public int PerformAction(uint Action, uint Param1, uint Param2, ref uint Return1, ref uint Return2)
 		{
-			return BLUETOOTH_PerformAction(Action, Param1, Param2, Return1, Return2);
+			return BLUETOOTH_PerformAction(Action, Param1, Param2, ref Return1, ref Return2);
 		}
 		public int SetBluetoothState(uint BluetoothState)
 		{
@@ -1129,22 +1128,22 @@ namespace BluetoothNet
 		/// <summary>
 		/// Keep AuthenticationCallback referenced until it is replaced or the stack is closed.
 		/// </summary>
-		public int SetAuthenticationCallback(ref BD_ADDR_t BD_ADDR, ref BT_Authentication_Callback_t AuthenticationCallback, ref Array CallbackParameter)
+		public int SetAuthenticationCallback(ref BD_ADDR_t BD_ADDR, ref BT_Authentication_Callback_t AuthenticationCallback, ref IntPtr CallbackParameter)
 		{
 			return BLUETOOTH_SetAuthenticationCallback(ref BD_ADDR, ref AuthenticationCallback, ref CallbackParameter);
 		}
 		/// <summary>
 		/// Keep ConnectionCallback referenced while the stack may still report on this connection.
 		/// </summary>
-		public int SetConnectionCallback(ref uint ConnectionID, ref BT_Connection_Callback_t ConnectionCallback, ref Array CallbackParameter)
+		public int SetConnectionCallback(ref uint ConnectionID, ref BT_Connection_Callback_t ConnectionCallback, ref IntPtr CallbackParameter)
 		{
 			return BLUETOOTH_SetConnectionCallback(ref ConnectionID, ref ConnectionCallback, ref CallbackParameter);
 		}
-		public int Authentication_Callback(ref BD_ADDR_t BD_ADDR, ref sbyte PassKey, ref Array CallbackParameter)
+		public int Authentication_Callback(ref BD_ADDR_t BD_ADDR, ref sbyte PassKey, ref IntPtr CallbackParameter)
 		{
 			return BLUETOOTH_Authentication_Callback(ref BD_ADDR, ref PassKey, ref CallbackParameter);
 		}
-		public void Connection_Callback(ref uint ConnectionID, ref bool ConnectionState, ref Array CallbackParameter)
+		public void Connection_Callback(ref uint ConnectionID, ref bool ConnectionState, ref IntPtr CallbackParameter)
 		{
 			BLUETOOTH_Connection_Callback(ref ConnectionID, ref ConnectionState, ref CallbackParameter);
 		}
