@@ -20,7 +20,10 @@ namespace BluetoothNet.Tests
 
 			Bt.Connect(id);
 			Bt.Disconnect(id);
-			Assert.Equal(new[] { "1:True:42", "1:False:42" }, calls);
+			bool state = true;
+			IntPtr ignored = IntPtr.Zero;
+			Bt.Connection_Callback(ref id, ref state, ref ignored);
+			Assert.Equal(new[] { "1:True:42", "1:False:42", "1:True:42" }, calls);
 			GC.KeepAlive(callback);
 
 			id = 9;
