@@ -346,10 +346,15 @@ namespace BluetoothNet
 			public UInt16 DeviceAttributes;
 			/// <summary>
 			/// 249 bytes is MAX_NAME_LENGTH (248) plus one byte for the terminating null, the same
-			/// as BLUETOOTH_MAX_NAME_SIZE. The array must be exactly this size when marshaled.
+			/// as BLUETOOTH_MAX_NAME_SIZE. The buffer is held inline, so CommandData can overlap it.
 			/// </summary>
-			[System.Runtime.InteropServices.MarshalAs(UnmanagedType.ByValArray, SizeConst=249)]
-				public Byte[] Name;
+				public BT_Name_t Name;
+		}
+
+		[System.Runtime.CompilerServices.InlineArray(BLUETOOTH_MAX_NAME_SIZE)]
+		public struct BT_Name_t
+		{
+			private byte Name0;
 		}
 
 		public struct BT_Device_Query_Ex_t
@@ -571,8 +576,7 @@ namespace BluetoothNet
 			/// <summary>
 			/// Same 249-byte fixed buffer as BT_Device_Info_t.Name: 248 characters plus a null.
 			/// </summary>
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=249)]
-			public Byte[] ServiceName;
+			public BT_Name_t ServiceName;
 			public uint ListIndex;
 			public ProfileInformation _profileinformation;
 		}

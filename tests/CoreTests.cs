@@ -21,6 +21,10 @@ namespace BluetoothNet.Tests
 			var cod = local.DeviceInfo.ClassOfDevice;
 			Assert.Equal(new byte[] { 0x1A, 0x2B, 0x3C }, new[] { cod.Class_of_Device0, cod.Class_of_Device1, cod.Class_of_Device2 });
 			Assert.Equal("Test Radio", Text(local.DeviceInfo.Name));
+
+			var reply = new Message_From_BTE_t();
+			reply._commanddata.LocalDeviceData = local;
+			Assert.Equal("Test Radio", Text(reply._commanddata.LocalDeviceData.DeviceInfo.Name));
 		}
 
 		[Fact]

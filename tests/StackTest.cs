@@ -45,9 +45,9 @@ namespace BluetoothNet.Tests
 			return new BD_ADDR_t { BD_ADDR5 = last };
 		}
 
-		protected static string Text(byte[] bytes)
+		protected static string Text(ReadOnlySpan<byte> bytes)
 		{
-			return Encoding.ASCII.GetString(bytes, 0, Array.IndexOf(bytes, (byte)0));
+			return Encoding.ASCII.GetString(bytes.Slice(0, bytes.IndexOf((byte)0)));
 		}
 	}
 }
