@@ -35,7 +35,7 @@ namespace BluetoothNet
 			public const byte  BT_SET_CONNECTION_CALLBACK      = 15;
 			public const byte  BT_FIND_LOCAL_DEVICE            = 16;
 			public const byte  BT_SET_INCOMING_PIN             = 17;
-			public const byte  BT_SET_refGOING_PIN             = 18;
+			public const byte  BT_SET_OUTGOING_PIN             = 18;
 			public const byte  BT_PERFORM_ACTION               = 19;
 			public const byte  BT_SET_SECURITY_MODE            = 20;
 			public const byte  BT_GET_SECURITY_MODE            = 21;
@@ -373,7 +373,7 @@ namespace BluetoothNet
 		public struct BT_Device_Query_t
 		{
 			public UInt16 DeviceAttributes;
-			public byte InquiryTimeref;
+			public byte InquiryTimeout;
 		}
 
 		public struct BT_Device_Save_t

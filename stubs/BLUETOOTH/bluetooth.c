@@ -42,7 +42,7 @@ typedef struct {
 	char Name[249];
 } BT_Device_Info_t;
 
-typedef struct { uint16_t DeviceAttributes; uint8_t InquiryTimeref; } BT_Device_Query_t;
+typedef struct { uint16_t DeviceAttributes; uint8_t InquiryTimeout; } BT_Device_Query_t;
 
 typedef struct {
 	uint32_t Size;
