@@ -586,7 +586,7 @@ namespace BluetoothNet
 			public BT_Profile_Type ProfileType;
 			public byte MajorVersion;
 			public byte MinorVersion;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=249)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=BLUETOOTH_MAX_NAME_SIZE)]
 			public Byte[] ServiceName;
 			public uint RFCOMMPort;
 		}
