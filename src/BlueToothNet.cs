@@ -348,7 +348,7 @@ namespace BluetoothNet
 			/// 249 bytes is MAX_NAME_LENGTH (248) plus one byte for the terminating null, the same
 			/// as BLUETOOTH_MAX_NAME_SIZE. The buffer is held inline, so CommandData can overlap it.
 			/// </summary>
-				public BT_Name_t Name;
+			public BT_Name_t Name;
 		}
 
 		[System.Runtime.CompilerServices.InlineArray(BLUETOOTH_MAX_NAME_SIZE)]
@@ -875,10 +875,10 @@ namespace BluetoothNet
 		private extern static int BLUETOOTH_PerformAction(uint Action, uint Param1, uint Param2, ref uint Return1, ref uint Return2);
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_SetBluetoothState(uint BLUETOOTHState);
+		private extern static int BLUETOOTH_SetBluetoothState(uint BluetoothState);
 
 		[DllImport("BLUETOOTH.dll")]
-		private extern static int BLUETOOTH_GetBluetoothState(ref uint BLUETOOTHState);
+		private extern static int BLUETOOTH_GetBluetoothState(ref uint BluetoothState);
 
 		[DllImport("BLUETOOTH.dll")]
 		private extern static int BLUETOOTH_SetSCOConnectionState(ref BD_ADDR_t BD_ADDR, ref uint ConnectionState);
